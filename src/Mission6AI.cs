@@ -13,14 +13,15 @@ public class Mission6AI : MonoBehaviour {
     }
 
     void Start () {
-        // Counted once in Start. PlacingPalet untags parts as they are placed.
-        total = GameObject.FindGameObjectsWithTag("RoadPart").Length;
+        // Minus one, as PlacingPalet untags each part once placed: with 4 RoadParts it reports 0 to
+        // 2, and the fourth part completes the level.
+        total = GameObject.FindGameObjectsWithTag("RoadPart").Length - 1;
         current = 0;
     }
 
     /// <summary>
-    /// Progress is reported before the increment. With total 4 it reports 0, 1, 2, 3, and the fifth
-    /// call completes the level.
+    /// Progress is reported before the increment, and the call after the last report completes
+    /// the level.
     /// </summary>
     public void Mission6Done()
     {
