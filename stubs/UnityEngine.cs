@@ -63,7 +63,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
+        public float a;
     }
 
     public static class Mathf
