@@ -82,7 +82,9 @@ public static class Scenes
                 mission.cementParticle = Hidden("CementParticle");
                 mission.touchScene = Make("TouchScene");
                 mission.cementMixer = Vehicle("CementMixer");
-                mission.mixerParkPos = Make("MixerParkPos", null, 5, 0, 8).transform;
+                Transform lot = Make("Lot", null, 2, 0, 0).transform;
+                lot.localEulerAngles = new Vector3(0, 30, 0);
+                mission.mixerParkPos = Make("MixerParkPos", lot, 5, 0, 8).transform;
                 mission.mixerParkPos.localEulerAngles = new Vector3(0, 90, 0);
                 mission.filledQuad = Make("FilledQuad").transform;
                 Children(mission.filledQuad, 3);
@@ -121,7 +123,7 @@ public static class Scenes
                 mission9.crane = Vehicle("Crane");
                 mission9.craneAnimator = mission9.crane.AddComponent<Animator>();
                 mission9.hookTransform = Make("Hook", mission9.crane.transform, 0, 6, 4).transform;
-                mission9.groundPoleParent = Make("GroundPoles").transform;
+                mission9.groundPoleParent = Make("GroundPoles", mission9.quads[0].parent).transform;
                 Transform truck = Make("Truck", null, -4, 1, 0).transform;
                 mission9.lighPolesinTruck = new[] { Make("Pole L", truck).transform, Make("Pole R", truck, 0, 0.5f, 0).transform };
                 mission9.lightPolesOnRoad = new[] { Make("Slot L", null, -3, 0, 2).transform, Make("Slot R", null, 3, 0, 2).transform };

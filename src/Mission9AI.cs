@@ -104,8 +104,8 @@ public class Mission9AI : MonoBehaviour
     void MovePole(Transform poleFromTruck,Transform poleOnRoad)
     {
         poleFromTruck.SetParent(groundPoleParent);
-        poleFromTruck.DOLocalMove(poleOnRoad.position,1).SetEase(Ease.Linear);
-        poleFromTruck.DOLocalRotate(poleOnRoad.eulerAngles, 1).SetEase(Ease.Linear);
+        poleFromTruck.DOMove(poleOnRoad.position,1).SetEase(Ease.Linear);
+        poleFromTruck.DORotate(poleOnRoad.eulerAngles, 1).SetEase(Ease.Linear);
         poleFromTruck.DOScale(poleOnRoad.localScale, 1).SetEase(Ease.Linear);
         // Incremented only here, so the same index holds from hooking until the move. PlaceRight
         // at 3 s then gets the next pole.

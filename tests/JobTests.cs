@@ -39,6 +39,7 @@ public class JobTests
         Assert.Equal(RigidbodyConstraints.FreezeAll, pour.cementMixer.GetComponent<Rigidbody>().constraints);
         Application.Run(3.3f);
         Near(pour.mixerParkPos.position, pour.cementMixer.transform.position);
+        Near(pour.mixerParkPos.eulerAngles, pour.cementMixer.transform.eulerAngles);
         Assert.True(pour.cementParticle.activeSelf);
         Assert.Equal("2 0 -", Children(pour.filledQuad));
         Application.Run(1);

@@ -64,8 +64,8 @@ namespace Level3 {
                 case 4:
                     cementMixer.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
                     cementMixer.GetComponent<RCC_CarControllerV3>().canControl = false;
-                    cementMixer.transform.DOMove(mixerParkPos.localPosition, 2).SetEase(Ease.Linear);
-                    cementMixer.transform.DORotate(mixerParkPos.localEulerAngles, 2, RotateMode.Fast).SetEase(Ease.Linear).OnComplete(() =>
+                    cementMixer.transform.DOMove(mixerParkPos.position, 2).SetEase(Ease.Linear);
+                    cementMixer.transform.DORotate(mixerParkPos.eulerAngles, 2, RotateMode.Fast).SetEase(Ease.Linear).OnComplete(() =>
                     {
                         cementParticle.SetActive(true);
                     });
