@@ -78,15 +78,9 @@ namespace DG.Tweening
         public static Tween DOMove(this Transform t, Vector3 to, float duration) =>
             new Tween(duration, () => { Vector3 from = t.position; return k => t.position = from + (to - from) * k; });
 
-        public static Tween DOLocalMove(this Transform t, Vector3 to, float duration) =>
-            new Tween(duration, () => { Vector3 from = t.localPosition; return k => t.localPosition = from + (to - from) * k; });
-
         // Fast: each angle turns the short way round.
         public static Tween DORotate(this Transform t, Vector3 to, float duration, RotateMode mode = RotateMode.Fast) =>
             new Tween(duration, () => { Vector3 from = t.eulerAngles, turn = Turn(to - from); return k => t.eulerAngles = from + turn * k; });
-
-        public static Tween DOLocalRotate(this Transform t, Vector3 to, float duration, RotateMode mode = RotateMode.Fast) =>
-            new Tween(duration, () => { Vector3 from = t.localEulerAngles, turn = Turn(to - from); return k => t.localEulerAngles = from + turn * k; });
 
         public static Tween DOFade(this Image image, float to, float duration) =>
             new Tween(duration, () => { float from = image.color.a; return k => image.color.a = from + (to - from) * k; });
