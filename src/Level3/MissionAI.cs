@@ -10,7 +10,7 @@ namespace Level3 {
         public Transform mixerParkPos;
         public Transform filledQuad;
         GameObject[] gb;
-        Vector3[] yScale;
+        Vector3[] fullScale;
         int currentChild;
         int childsCount;
         public static MissionAI Instance;
@@ -27,12 +27,12 @@ namespace Level3 {
             // Each child's full scale is stored, and the child is then hidden at scale zero, so
             // CementFillingAnim can grow it back to exactly that size.
             childsCount = filledQuad.childCount;
-            yScale = new Vector3[childsCount];
+            fullScale = new Vector3[childsCount];
             gb = new GameObject[childsCount];
             currentChild = 0;
             for (int i = 0; i < childsCount; i++)
             {
-                yScale[i] = filledQuad.GetChild(i).localScale;
+                fullScale[i] = filledQuad.GetChild(i).localScale;
                 // A zero duration applies the scale at once.
                 filledQuad.GetChild(i).DOScale(0, 0);
                 filledQuad.GetChild(i).gameObject.SetActive(false);
@@ -88,7 +88,7 @@ namespace Level3 {
             if (currentChild < childsCount)
             {
                 filledQuad.GetChild(currentChild).gameObject.SetActive(true);
-                filledQuad.GetChild(currentChild).DOScale(yScale[currentChild], 0.3f).OnComplete(() =>
+                filledQuad.GetChild(currentChild).DOScale(fullScale[currentChild], 0.3f).OnComplete(() =>
                 {
                     CementFillingAnim();
                 });
