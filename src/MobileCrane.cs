@@ -112,8 +112,7 @@ using ControlFreak2;
             }
             yAxis -= 0.1f;
             // Abs keeps the Y scale positive if yAxis drops below zero.
-            float a = Mathf.Abs(0f - yAxis);
-            rope.transform.localScale = new Vector3(1, a, 1);
+            rope.transform.localScale = new Vector3(1, Mathf.Abs(yAxis), 1);
         }
         if (n == -1)
         {
@@ -122,8 +121,7 @@ using ControlFreak2;
                 return;
             }
             yAxis += 0.1f;
-            float a = Mathf.Abs(0f - yAxis);
-            rope.transform.localScale = new Vector3(1, a, 1);
+            rope.transform.localScale = new Vector3(1, Mathf.Abs(yAxis), 1);
         }
     }
     void FixedUpdate()
