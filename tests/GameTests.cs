@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 // One class: its tests run one at a time, as the engine stand-in keeps one scene for the process.
-public class JobTests
+public class GameTests
 {
     static string Progress => GameManager.instance.percentageText.text;
     static bool Complete => GameManager.instance.levelCompletePanel.activeSelf;
